@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using GALREVAN.BaseService.Business.Interfaces;
-using GALREVAN.BaseService.Business.Models;
+using GALREVAN.BaseService.Business.Sequence;
+using GALREVAN.BaseService.Business.Sequence.Models;
 using GALREVAN.Framework.ApiUtils.Controllers;
 using GALREVAN.Framework.ApiUtils.Responses;
 using GALREVAN.Framework.ApiUtils.Utils;

@@ -1,0 +1,1 @@
+GALREVAN.BaseService.BaseServiceHost.Build(args).Run();
