@@ -84,7 +84,7 @@ public class SequenceController : ApiControllerBase
     /// </summary>
     [HttpGet("next/by-code-without-update/{code}")]
     [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), 200)]
-    public async Task<IActionResult> GetNextSequenceByCodeWithoutUpateNextNumber(string code)
+    public async Task<IActionResult> GetNextSequenceByCodeWithoutUpdateNextNumber(string code)
     {
         return await ExecuteFunction(async (actor, applicationId) =>
         {
