@@ -47,8 +47,7 @@ public class SequenceController : ApiControllerBase
             // Uses a mapper that ignores null source values, so optional Prefix and Suffix left
             // null are not copied onto the entity.
             var mapper = AutoMapperUtils.GetIgnoreNullMapper<SequenceRequestModel, GALREVAN.BaseService.Entities.Sequence>();
-            var obj = mapper.Map<SequenceRequestModel, GALREVAN.BaseService.Entities.Sequence>(model);
-            return await _sequenceService.SaveAsync(appId, obj, true);
+            return await _sequenceService.SaveAsync(appId, mapper.Map<SequenceRequestModel, GALREVAN.BaseService.Entities.Sequence>(model), true);
 
         });
     }
