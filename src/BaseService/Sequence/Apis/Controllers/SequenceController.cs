@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using GALREVAN.BaseService.Business.Sequence;
 using GALREVAN.BaseService.Business.Sequence.Models;
-using GALREVAN.BaseService.Entities;
 using GALREVAN.BaseService.Sequence.Apis.Models;
 using GALREVAN.Framework.ApiUtils.Controllers;
 using GALREVAN.Framework.ApiUtils.Responses;
