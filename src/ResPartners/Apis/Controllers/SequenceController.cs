@@ -30,7 +30,7 @@ namespace GALREVAN.ResPartners.Apis.Controllers
     }
 
     [HttpPost]
-    [ProducesResponseType(200, Type = typeof(ResponseObject<SequenceCreatedResponseModel>))]
+    [ProducesResponseType(StatusCodes.Status200OK, Type = typeof(ResponseObject<SequenceCreatedResponseModel>))]
     public async Task<IActionResult> Create([FromBody] SequenceRequestModel model)
     {
       return await ExecuteFunction(async (actor, applicationId) =>
@@ -48,7 +48,7 @@ namespace GALREVAN.ResPartners.Apis.Controllers
     /// answers 400 before the action runs.
     /// </summary>
     [HttpGet("next/{id}")]
-    [ProducesResponseType(200, Type = typeof(ResponseObject<NextSequenceModel>))]
+    [ProducesResponseType(StatusCodes.Status200OK, Type = typeof(ResponseObject<NextSequenceModel>))]
     public async Task<IActionResult> GetNextSequenceById(Guid id)
     {
       return await ExecuteFunction(async (actor, applicationId) =>
@@ -63,7 +63,7 @@ namespace GALREVAN.ResPartners.Apis.Controllers
     /// an id.
     /// </summary>
     [HttpGet("next/by-code/{code}")]
-    [ProducesResponseType(200, Type = typeof(ResponseObject<NextSequenceModel>))]
+    [ProducesResponseType(StatusCodes.Status200OK, Type = typeof(ResponseObject<NextSequenceModel>))]
     public async Task<IActionResult> GetNextSequenceByCode(string code)
     {
       return await ExecuteFunction(async (actor, applicationId) =>

@@ -35,7 +35,7 @@ public class SequenceController : ApiControllerBase
 
 
     [HttpPost]
-    [ProducesResponseType(typeof(ResponseObject<SequenceCreatedResponseModel>), 200)]
+    [ProducesResponseType(typeof(ResponseObject<SequenceCreatedResponseModel>), StatusCodes.Status200OK)]
     public async Task<IActionResult> Create([FromBody] SequenceRequestModel model)
     {
         return await ExecuteFunction(async (actor, applicationId) =>
@@ -52,7 +52,7 @@ public class SequenceController : ApiControllerBase
     }
 
     [HttpGet("next/{id}")]
-    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), 200)]
+    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), StatusCodes.Status200OK)]
     public async Task<IActionResult> GetNextSequenceById(Guid id)
     {
         return await ExecuteFunction(async (actor, applicationId) =>
@@ -66,7 +66,7 @@ public class SequenceController : ApiControllerBase
     /// Passing true advances the stored counter, so each call hands out a different number.
     /// </summary>
     [HttpGet("next/by-code/{code}")]
-    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), 200)]
+    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), StatusCodes.Status200OK)]
     public async Task<IActionResult> GetNextSequenceByCode(string code)
     {
         return await ExecuteFunction(async (actor, applicationId) =>
@@ -81,7 +81,7 @@ public class SequenceController : ApiControllerBase
     /// the same value. This makes it suitable for previews but not for reserving a number.
     /// </summary>
     [HttpGet("next/by-code-without-update/{code}")]
-    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), 200)]
+    [ProducesResponseType(typeof(ResponseObject<NextSequenceModel>), StatusCodes.Status200OK)]
     public async Task<IActionResult> GetNextSequenceByCodeWithoutUpdateNextNumber(string code)
     {
         return await ExecuteFunction(async (actor, applicationId) =>
